@@ -23,9 +23,9 @@ public class ScrollBehaviour : MonoBehaviour
         float inc = Time.time * uvAnimationRate.x;
         float inc1 =  Time.time* uvAnimationRate.y;
 
-        // Goes through the material instance, so each Image scrolls on its own; the texture name
-        // is fixed here and does not come from textureName.
-        MyMat.material.SetTextureOffset("_MainTex", new Vector2(inc, inc1));
+        // Goes through the material instance, so each Image scrolls on its own, and scrolls the
+        // texture that textureName names.
+        MyMat.material.SetTextureOffset(textureName, new Vector2(inc, inc1));
 
     }
 }

@@ -177,10 +177,10 @@ public class UpgradeHandler : MonoBehaviour
 			CoinsTxt.text = valObj.Coins_pref.ToString ();
 			
 			// Strings are immutable, so the one flag is changed in a char array and the string is
-			// rebuilt.
+			// rebuilt and saved whole; the pref's setter would replace only one character.
 			char[] unlocked = valObj.weaponUnlocked_pref.ToCharArray();
 			unlocked[weaponNum] = '1';
-			valObj.weaponUnlocked_pref = new string(unlocked);
+			PlayerPrefs.SetString("weaponUnlocked_pref", new string(unlocked));
 			CheckBuyFun();
 		} else {
 			AdManager.instance.BuyItem(IAPProduct.itemId.PACK_4, true);
