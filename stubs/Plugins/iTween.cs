@@ -8,7 +8,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, spring, easeOutBack, easeInBack, easeOutElastic }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     Vector3 from, to;
     Action<Vector3> apply;
@@ -96,7 +96,6 @@ public class iTween : MonoBehaviour
         float p = (elapsed - delay) / time;
         if (p < 0) return;
         if (loop == LoopType.pingPong) p = 1 - Math.Abs(p % 2 - 1);
-        else if (loop == LoopType.loop) p %= 1;
         else if (p >= 1)
         {
             apply(to);

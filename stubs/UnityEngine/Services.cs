@@ -171,7 +171,7 @@ namespace UnityEngine.UI
         Material instance;
         public Sprite sprite;
         public float fillAmount = 1;
-        public Material material { get => instance ??= new Material(); set => instance = value; }
+        public Material material => instance ??= new Material();
     }
 
     public class Button : Behaviour
