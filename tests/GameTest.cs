@@ -39,7 +39,6 @@ public abstract class GameTest
     /// <summary>Plays level l from the start of play, with its target page and any reward pop-up closed.</summary>
     protected static void StartLevel(int level)
     {
-        valObj.CurrentLevel = level;
         PlayerPrefs.SetInt("unlockedLevels", level);
         Play("tap Play", "wait 1.5", "tap Continue", "wait 1", "tap Level" + level, "wait 1", "tap Start");
         if (level >= 3) Play("tap NoThanks");

@@ -56,7 +56,6 @@ public class GameTests : GameTest
     [Fact]
     public void FromLevel3TheRewardPopupGivesThreeArrowsForAVideo()
     {
-        valObj.CurrentLevel = 3;
         PlayerPrefs.SetInt("unlockedLevels", 3);
         Play("tap Play", "wait 1.5", "tap Continue", "wait 1", "tap Level3", "wait 1", "tap Start");
         Assert.True(Shown("RewardPopup"));
