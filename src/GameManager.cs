@@ -93,8 +93,6 @@ public class GameManager : MonoBehaviour {
             CurrentWeaponNum = valObj.CurrentWeapon;
         }
 
-        CurrentLevel = valObj.CurrentLevel;
-        CurrentWeaponNum = valObj.CurrentWeapon;
         print("aaad "+ CurrentWeaponNum);
         // Level and weapon numbers are 1-based, so index 0 is level 1; a value above the array
         // length throws here.
@@ -389,10 +387,10 @@ public class GameManager : MonoBehaviour {
             }
             else if (valObj.CurrentScore < LevelManager.mee.MinimumTargetScore && valObj.TotalArrowsUsed == LevelManager.mee.TotalArrows) // prefail set
             {
-                // Out of arrows below the minimum offers extra arrows first, and runOnce is only
-                // set when the page opens, so repeated checks in the delay can queue more than one
-                // call.
+                // Out of arrows below the minimum offers extra arrows first; runOnce is set at once,
+                // so repeated checks in the delay queue no second call.
                 Invoke("ShowPreFail", 1.2f);
+                runOnce = true;
             }
             else if (valObj.CurrentScore < LevelManager.mee.MinimumTargetScore && ForcilyCheck) // prefail set
             {

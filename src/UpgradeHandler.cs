@@ -28,7 +28,13 @@ public class UpgradeHandler : MonoBehaviour
 	private bool CanClick;
 	private int weaponNum;
 	private float moveValue=1000;
+	private Vector3 camPos;
 	public static UpgradeHandler mee;
+	void Awake()
+	{
+		// Where the camera rests; each spring below ends there.
+		camPos = CamObject.transform.position;
+	}
 	void OnEnable()
 	{
 
@@ -52,7 +58,10 @@ public class UpgradeHandler : MonoBehaviour
 			AdManager.instance.RunActions(AdManager.PageType.Upgrade, 1, 0);
 		}
 
-		// MoveFrom starts the camera at z = -9 and springs back to where it stands.
+		// MoveFrom starts the camera at z = -9 and springs back to its rest, even from a spring
+		// still running.
+		iTween.Stop(CamObject);
+		CamObject.transform.position = camPos;
 		iTween.MoveFrom (CamObject.gameObject, iTween.Hash ("z", -9, "time", 0.5, "easetype", iTween.EaseType.spring));
 		PriceTxt.text = "" + BowPrices [weaponNum];
 		UpgardeWeapons.SetActive(true);
@@ -104,6 +113,8 @@ public class UpgradeHandler : MonoBehaviour
 		}
 		weaponNum++;
 
+		iTween.Stop(CamObject);
+		CamObject.transform.position = camPos;
 		iTween.MoveFrom (CamObject.gameObject, iTween.Hash ("z", -9, "time", 0.5, "easetype", iTween.EaseType.spring));
 		// The child slides left 3 units per bow, so index 2 puts it at x = -6. Bows must be spaced
 		// 3 units apart for the chosen one to stay centred.
@@ -119,6 +130,8 @@ public class UpgradeHandler : MonoBehaviour
 		}
 		weaponNum--;
 	
+		iTween.Stop(CamObject);
+		CamObject.transform.position = camPos;
 		iTween.MoveFrom (CamObject.gameObject, iTween.Hash ("z", -9, "time", 0.5, "easetype", iTween.EaseType.spring));
 		iTween.MoveTo (UpgardeWeaponsChild.gameObject, iTween.Hash ("x", -(weaponNum*3), "time", 0.5, "easetype", iTween.EaseType.linear));
 		
@@ -155,10 +168,11 @@ public class UpgradeHandler : MonoBehaviour
 			return;
 		}
 		
-		// CurrentWeapon is one-based, so bow index 0 is stored as weapon 1.
-		valObj.CurrentWeapon = weaponNum+1;
 		Debug.Log ("weapondata "+valObj.weaponUnlocked_pref);
 		if (valObj.weaponUnlocked_pref [weaponNum] == '1') {
+			// CurrentWeapon is one-based, so bow index 0 is stored as weapon 1. Only an owned bow
+			// is stored.
+			valObj.CurrentWeapon = weaponNum+1;
 			MM.OpenLevelselection(this.gameObject);
 		} else {
 			BuyWeapon();

@@ -56,6 +56,8 @@ public class MenuTests : GameTest
 
         for (int i = 0; i < 18; i++) Play("tap Next");
         Assert.Equal("18000", TextOf("Price"));
+        Play("wait 1");
+        Assert.Equal(0, GameObject.Find("MenuCamera").transform.position.z);
         Assert.Equal("Range 84", TextOf("Range"));
         Assert.False(Tappable("Next"));
         Assert.True(Shown("Buy"));
@@ -85,8 +87,9 @@ public class MenuTests : GameTest
     public void TooFewCoinsAsksTheStoreAndTheUnpaidPurchaseUnlocksNothing()
     {
         valObj.Coins_pref = 999;
-        Play("tap Play", "wait 1.5", "tap Next", "tap Buy");
+        Play("tap Play", "wait 1.5", "tap Next", "tap Buy", "tap Continue");
         Assert.Contains("PACK_4 is not bought", Log.ToString());
+        Assert.Equal(1, valObj.CurrentWeapon);
         Assert.Equal(999, valObj.Coins_pref);
         Assert.Equal("100000000000000000000", valObj.weaponUnlocked_pref);
     }
@@ -140,9 +143,10 @@ public class MenuTests : GameTest
         Assert.Equal("Store", TextOf("Title"));
         Assert.False(Shown("ShopBows"));
 
-        Play("tap Back");
+        Play("tap Back", "wait 1");
         Assert.Equal("Bow Shop", TextOf("Title"));
         Assert.True(Shown("ShopBows"));
+        Assert.Equal(0, GameObject.Find("MenuCamera").transform.position.z);
     }
 
     [Fact]
