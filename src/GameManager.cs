@@ -236,9 +236,9 @@ public class GameManager : MonoBehaviour {
     {
         float angl = UnityEngine.Random.Range(LM.windDirectionRange.x, LM.windDirectionRange.y);
         // Rounds to the nearest index, e.g. 2.6 becomes 3, giving an angle of -110.
-        int aa = int.Parse(Mathf.Round(angl).ToString());
-        windDirectionObj.transform.localEulerAngles = new Vector3(0,0,directionList[aa]);
-        WindAngle = directionList[aa];
+        int directionIndex = int.Parse(Mathf.Round(angl).ToString());
+        windDirectionObj.transform.localEulerAngles = new Vector3(0,0,directionList[directionIndex]);
+        WindAngle = directionList[directionIndex];
 
         float windSpd = UnityEngine.Random.Range(LM.windSpeedRange.x, LM.windSpeedRange.y);
         // Rounded only for display; the unrounded speed is what gets stored in WindSpeed.
@@ -258,22 +258,22 @@ public class GameManager : MonoBehaviour {
 
     }
 
-    void FillEntry(Image valOb,float timmer=0.5f)
+    void FillEntry(Image card,float timmer=0.5f)
     {
         iTween.ValueTo(gameObject, iTween.Hash(
             "from", 0,
             "to", 1,
             "time", timmer,
-            "onupdate", (Action<object>)((newVal) => { valOb.fillAmount=(float)newVal; })));
+            "onupdate", (Action<object>)((newVal) => { card.fillAmount=(float)newVal; })));
     }
 
-    void FillExit(Image valOb, float timmer = 0.5f)
+    void FillExit(Image card, float timmer = 0.5f)
     {
         iTween.ValueTo(gameObject, iTween.Hash(
             "from", 1,
             "to", 0,
             "time", timmer,
-            "onupdate", (Action<object>)((newVal) => { valOb.fillAmount = (float)newVal; })));
+            "onupdate", (Action<object>)((newVal) => { card.fillAmount = (float)newVal; })));
     }
 
     public IEnumerator ShowScoreCard(string val)
@@ -450,10 +450,10 @@ public class GameManager : MonoBehaviour {
         OnShoot();
     }
 
-    public void AssianCancel(bool vall)
+    public void AssianCancel(bool canCancel)
     {
-        print(vall+" :: cancel val ");
-        valObj.CanCancel = vall;
+        print(canCancel+" :: cancel val ");
+        valObj.CanCancel = canCancel;
     }
 
 }

@@ -47,15 +47,15 @@ public class Soundmanger : MonoBehaviour {
 		
 	}
 
-	public void OwnSound(AudioClip aa){
+	public void OwnSound(AudioClip clip){
 
-		OneShotAudio.clip = aa;
+		OneShotAudio.clip = clip;
 		OneShotAudio.Play ();
 	}
 
-	public void OwnSound(int aa){
+	public void OwnSound(int indx){
 		
-		OneShotAudio.clip = soundClip[aa];
+		OneShotAudio.clip = soundClip[indx];
 		OneShotAudio.Play ();
 	}
 

@@ -14,12 +14,12 @@ public class TargetBoardhandler : MonoBehaviour {
 	
 	}
 
-	public void checkCondition(GameObject aa){
+	public void checkCondition(GameObject arrow){
 
 		if(DestroyObject){
 			Debug.Log("**** destroyed ");
-			// Detached so aa outlives DestroyObject's delayed destroy.
-			aa.transform.parent = null;
+			// Detached so the arrow outlives DestroyObject's delayed destroy.
+			arrow.transform.parent = null;
 			Destroy(DestroyObject, 0.5f);
 			GameManager.BoardCount --;
 			GameManager.mee.CheckWinningCondtion(false);

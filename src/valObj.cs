@@ -92,20 +92,20 @@ public class valObj {
     {
         get
         {
-            TempInt = 0;
-            Temp = StarData_pref;
+            StarTotal = 0;
+            StarDigits = StarData_pref;
             // Assumes at least 30 characters; a shorter saved string throws.
             for (int i = 0; i < 30; i++)
             {
-                if (Temp[i] != '0')
-                    TempInt += int.Parse(Temp[i].ToString());
+                if (StarDigits[i] != '0')
+                    StarTotal += int.Parse(StarDigits[i].ToString());
             }
-            return TempInt;
+            return StarTotal;
         }
     }
 
-    private   static  string  Temp;
-    private static int TempInt;
+    private   static  string  StarDigits;
+    private static int StarTotal;
 
 
 
