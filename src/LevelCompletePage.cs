@@ -69,7 +69,7 @@ public class LevelCompletePage : MonoBehaviour {
     {
         // Shows levelStar stars, which must not exceed StarObject.Length. mdelay is never reset,
         // so on the first call they stagger 0, 0.1, 0.2 s.
-        for (int index = LevelManager.mee.levelStar, i = 0; i < index; i++)
+        for (int i = 0; i < LevelManager.mee.levelStar; i++)
         {
             StarObject[i].SetActive(true);
             iTween.ScaleFrom(StarObject[i], iTween.Hash("Scale", Vector3.one * 4f,"time",0.5f,"delay",mdelay,"easeType", iTween.EaseType.easeOutBack));

@@ -62,8 +62,8 @@ public class MenuManger : MonoBehaviour {
         {
             
          
-            // Absolute x of -1000, unlike the relative offsets used for the other groups.
-            iTween.MoveFrom(t, iTween.Hash("x", -1000, "time", 0.2f, "delay", delay));
+            // Absolute x of -moveValue, unlike the relative offsets used for the other groups.
+            iTween.MoveFrom(t, iTween.Hash("x", -moveValue, "time", 0.2f, "delay", delay));
             delay += 0.2f;
         }
         delay = 0.5f;

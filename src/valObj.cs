@@ -2,11 +2,11 @@ using UnityEngine;
 
 // this script will be used to store some values which may needed to be accessed globally
 
+/// <summary>
+/// Shared state that lasts across scene loads; the pref properties write straight to
+/// PlayerPrefs.
+/// </summary>
 public class valObj {
-   /// <summary>
-   /// Shared state that lasts across scene loads; the pref properties write straight to
-   /// PlayerPrefs.
-   /// </summary>
    public static bool CanShoot, CanCancel;
     
     public static string BowAim = "bowaim";
